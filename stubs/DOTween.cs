@@ -12,7 +12,7 @@ namespace DG.Tweening
 	{
 		internal TweenCallback onComplete;
 
-		public Tweener SetEase (Ease ease) { return this; }
+		public Tweener SetEase (Ease ease) => this;
 
 		public Tweener OnComplete (TweenCallback action)
 		{
@@ -23,20 +23,11 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
-		public static Tweener DOMove (this Transform t, Vector3 to, float duration)
-		{
-			return Run (t, t.position, to, duration, v => t.position = v);
-		}
+		public static Tweener DOMove (this Transform t, Vector3 to, float duration) => Run (t, t.position, to, duration, v => t.position = v);
 
-		public static Tweener DOMoveY (this Transform t, float y, float duration)
-		{
-			return Run (t, t.position, new Vector3 (t.position.x, y, t.position.z), duration, v => t.position = v);
-		}
+		public static Tweener DOMoveY (this Transform t, float y, float duration) => Run (t, t.position, new Vector3 (t.position.x, y, t.position.z), duration, v => t.position = v);
 
-		public static Tweener DOScale (this Transform t, Vector3 to, float duration)
-		{
-			return Run (t, t.localScale, to, duration, v => t.localScale = v);
-		}
+		public static Tweener DOScale (this Transform t, Vector3 to, float duration) => Run (t, t.localScale, to, duration, v => t.localScale = v);
 
 		static Tweener Run (Transform t, Vector3 from, Vector3 to, float duration, System.Action<Vector3> set)
 		{

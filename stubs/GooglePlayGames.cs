@@ -9,8 +9,8 @@ namespace GooglePlayGames.BasicApi
 	{
 		public class Builder
 		{
-			public Builder EnableSavedGames () { return this; }
-			public PlayGamesClientConfiguration Build () { return new PlayGamesClientConfiguration (); }
+			public Builder EnableSavedGames () => this;
+			public PlayGamesClientConfiguration Build () => new PlayGamesClientConfiguration ();
 		}
 	}
 }
@@ -22,10 +22,7 @@ namespace GooglePlayGames
 		static PlayGamesPlatform instance = new PlayGamesPlatform ();
 		string defaultLeaderboard;
 
-		public static void InitializeInstance (BasicApi.PlayGamesClientConfiguration configuration)
-		{
-			instance = new PlayGamesPlatform ();
-		}
+		public static void InitializeInstance (BasicApi.PlayGamesClientConfiguration configuration) => instance = new PlayGamesPlatform ();
 
 		public static PlayGamesPlatform Activate ()
 		{
@@ -33,7 +30,7 @@ namespace GooglePlayGames
 			return instance;
 		}
 
-		public void SetDefaultLeaderboardForUI (string id) { defaultLeaderboard = id; }
-		public override void ShowLeaderboardUI () { Debug.Log ("Leaderboard screen: " + defaultLeaderboard); }
+		public void SetDefaultLeaderboardForUI (string id) => defaultLeaderboard = id;
+		public override void ShowLeaderboardUI () => Debug.Log ("Leaderboard screen: " + defaultLeaderboard);
 	}
 }

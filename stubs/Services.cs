@@ -7,7 +7,7 @@ public static class API
 {
 	public static bool IsRemoveAds;
 
-	public static void HideBanner () { Debug.Log ("Ads: banner hidden"); }
+	public static void HideBanner () => Debug.Log ("Ads: banner hidden");
 
 	public static void ShowFull ()
 	{
@@ -34,7 +34,7 @@ public class UnityIap
 	public event System.Action<string> OnPurchasingComplete;
 
 	// For a test's own call only: nothing else marks an item paid.
-	public void MarkPaid (string id) { paid.Add (id); }
+	public void MarkPaid (string id) => paid.Add (id);
 
 	public void RestorePurchases ()
 	{

@@ -8,51 +8,22 @@ namespace SimpleJSON
 {
 	public static class JSON
 	{
-		public static JSONNode Parse (string text)
-		{
-			return JSONNode.From (JsonDocument.Parse (text).RootElement);
-		}
+		public static JSONNode Parse (string text) => JSONNode.From (JsonDocument.Parse (text).RootElement);
 	}
 
 	public class JSONNode
 	{
 		internal JsonElement element;
 
-		internal static JSONNode From (JsonElement e)
-		{
-			return e.ValueKind == JsonValueKind.Array ? new JSONArray (e) : new JSONNode { element = e };
-		}
+		internal static JSONNode From (JsonElement e) => e.ValueKind == JsonValueKind.Array ? new JSONArray (e) : new JSONNode { element = e };
 
-		public JSONNode this [string key] {
-			get {
-				JsonElement v;
-				return element.ValueKind == JsonValueKind.Object && element.TryGetProperty (key, out v) ? From (v) : new JSONNode ();
-			}
-		}
+		public JSONNode this [string key] => element.ValueKind == JsonValueKind.Object && element.TryGetProperty (key, out var v) ? From (v) : new JSONNode ();
 
-		public virtual JSONNode this [int index] { get { return new JSONNode (); } }
+		public virtual JSONNode this [int index] => new JSONNode ();
 
-		public string Value {
-			get {
-				switch (element.ValueKind) {
-				case JsonValueKind.String:
-					return element.GetString ();
-				case JsonValueKind.Undefined:
-					return "";
-				default:
-					return element.GetRawText ();
-				}
-			}
-		}
-
-		public int AsInt {
-			get {
-				double d;
-				return double.TryParse (Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? (int)d : 0;
-			}
-		}
-
-		public JSONArray AsArray { get { return this as JSONArray; } }
+		public string Value => element.ValueKind == JsonValueKind.String ? element.GetString () : element.ValueKind == JsonValueKind.Undefined ? "" : element.GetRawText ();
+		public int AsInt => int.TryParse (Value, out int i) ? i : 0;
+		public JSONArray AsArray => this as JSONArray;
 	}
 
 	public class JSONArray : JSONNode, IEnumerable<JSONNode>
@@ -67,11 +38,9 @@ namespace SimpleJSON
 			}
 		}
 
-		public override JSONNode this [int index] {
-			get { return index >= 0 && index < items.Count ? items [index] : new JSONNode (); }
-		}
+		public override JSONNode this [int index] => index >= 0 && index < items.Count ? items [index] : new JSONNode ();
 
-		public IEnumerator<JSONNode> GetEnumerator () { return items.GetEnumerator (); }
-		IEnumerator IEnumerable.GetEnumerator () { return GetEnumerator (); }
+		public IEnumerator<JSONNode> GetEnumerator () => items.GetEnumerator ();
+		IEnumerator IEnumerable.GetEnumerator () => GetEnumerator ();
 	}
 }

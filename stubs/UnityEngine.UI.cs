@@ -28,17 +28,13 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content;
 
-		public void OnDrag (PointerEventData eventData)
-		{
-			content.anchoredPosition += new Vector2 (eventData.delta.x, 0);
-		}
+		public void OnDrag (PointerEventData eventData) => content.anchoredPosition += new Vector2 (eventData.delta.x, 0);
 	}
 }
 
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction ();
-	public delegate void UnityAction<T0> (T0 arg0);
 
 	public abstract class UnityEventBase
 	{
@@ -48,7 +44,7 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> calls = new List<UnityAction> ();
 
-		public void AddListener (UnityAction call) { calls.Add (call); }
+		public void AddListener (UnityAction call) => calls.Add (call);
 
 		public void Invoke ()
 		{
@@ -60,16 +56,6 @@ namespace UnityEngine.Events
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>> ();
-
-		public void AddListener (UnityAction<T0> call) { calls.Add (call); }
-
-		public void Invoke (T0 arg0)
-		{
-			foreach (var call in calls.ToArray ()) {
-				call (arg0);
-			}
-		}
 	}
 }
 
@@ -101,8 +87,8 @@ namespace UnityEngine.SceneManagement
 		static string pending, active;
 
 		// The host's builder for a scene, standing in for its scene file.
-		public static void Register (string name, System.Action build) { builders [name] = build; }
-		public static void LoadScene (string name) { pending = name; }
+		public static void Register (string name, System.Action build) => builders [name] = build;
+		public static void LoadScene (string name) => pending = name;
 		public static Scene GetActiveScene () { return new Scene { name = active }; }
 
 		// At the start of the next frame the old scene's objects go, and the new one's are built,
@@ -165,13 +151,10 @@ namespace UnityEngine.SocialPlatforms
 			callback (localUser.authenticated);
 		}
 
-		public void LoadScores (string board, System.Action<Score[]> callback)
-		{
-			callback (scores.Where (s => s.leaderboardID == board).OrderByDescending (s => s.value).ToArray ());
-		}
+		public void LoadScores (string board, System.Action<Score[]> callback) => callback (scores.Where (s => s.leaderboardID == board).OrderByDescending (s => s.value).ToArray ());
 
-		public void ShowAchievementsUI () { Debug.Log ("Achievements screen"); }
-		public virtual void ShowLeaderboardUI () { Debug.Log ("Leaderboard screen"); }
+		public void ShowAchievementsUI () => Debug.Log ("Achievements screen");
+		public virtual void ShowLeaderboardUI () => Debug.Log ("Leaderboard screen");
 	}
 }
 
@@ -180,11 +163,11 @@ namespace UnityEngine
 	public static class Social
 	{
 		public static Local Active = new Local ();
-		public static LocalUser localUser { get { return Active.localUser; } }
+		public static LocalUser localUser => Active.localUser;
 
-		public static void ReportScore (long score, string board, System.Action<bool> callback) { Active.ReportScore (score, board, callback); }
-		public static void LoadScores (string board, System.Action<Score[]> callback) { Active.LoadScores (board, callback); }
-		public static void ShowAchievementsUI () { Active.ShowAchievementsUI (); }
-		public static void ShowLeaderboardUI () { Active.ShowLeaderboardUI (); }
+		public static void ReportScore (long score, string board, System.Action<bool> callback) => Active.ReportScore (score, board, callback);
+		public static void LoadScores (string board, System.Action<Score[]> callback) => Active.LoadScores (board, callback);
+		public static void ShowAchievementsUI () => Active.ShowAchievementsUI ();
+		public static void ShowLeaderboardUI () => Active.ShowLeaderboardUI ();
 	}
 }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -16,27 +17,21 @@ namespace UnityEngine
 		string _name;
 		internal bool destroyed;
 
-		public virtual string name { get { return _name; } set { _name = value; } }
+		public virtual string name { get => _name; set => _name = value; }
 
 		// As in Unity, a destroyed object equals null.
-		public static bool operator == (Object a, Object b) { return ReferenceEquals (Live (a), Live (b)); }
-		public static bool operator != (Object a, Object b) { return !(a == b); }
-		static Object Live (Object o) { return ReferenceEquals (o, null) || o.destroyed ? null : o; }
-		public override bool Equals (object o) { return base.Equals (o); }
-		public override int GetHashCode () { return base.GetHashCode (); }
+		public static bool operator == (Object a, Object b) => ReferenceEquals (Live (a), Live (b));
+		public static bool operator != (Object a, Object b) => !(a == b);
+		static Object Live (Object o) => ReferenceEquals (o, null) || o.destroyed ? null : o;
+		public override bool Equals (object o) => base.Equals (o);
+		public override int GetHashCode () => base.GetHashCode ();
 
 		public static void Destroy (Object o)
 		{
-			if (o == null) {
-				return;
-			}
-			var component = o as Component;
-			if (component != null) {
-				component.destroyed = true;
-				component.gameObject.components.Remove (component);
-				return;
-			}
 			var go = (GameObject)o;
+			if (go == null) {
+				return;
+			}
 			go.transform.SetParent (null);
 			foreach (var child in go.transform.children.ToArray ()) {
 				Destroy (child.gameObject);
@@ -48,10 +43,7 @@ namespace UnityEngine
 			Engine.objects.Remove (go);
 		}
 
-		public static void DontDestroyOnLoad (Object o)
-		{
-			((GameObject)o).keep = true;
-		}
+		public static void DontDestroyOnLoad (Object o) => ((GameObject)o).keep = true;
 
 		public static T Instantiate<T> (T original) where T : Object
 		{
@@ -63,10 +55,7 @@ namespace UnityEngine
 		}
 
 		// The components of type T on active objects.
-		public static T[] FindObjectsOfType<T> ()
-		{
-			return Engine.objects.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<T> ()).ToArray ();
-		}
+		public static T[] FindObjectsOfType<T> () => Engine.objects.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<T> ()).ToArray ();
 	}
 
 	public sealed class GameObject : Object
@@ -90,9 +79,7 @@ namespace UnityEngine
 			Engine.objects.Add (this);
 		}
 
-		public bool activeInHierarchy {
-			get { return !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
+		public bool activeInHierarchy => !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		void Attach (Component c)
 		{
@@ -119,15 +106,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T> ()
-		{
-			return GetComponents<T> ().FirstOrDefault ();
-		}
-
-		public T[] GetComponents<T> ()
-		{
-			return components.OfType<T> ().ToArray ();
-		}
+		public T GetComponent<T> () => GetComponents<T> ().FirstOrDefault ();
+		public T[] GetComponents<T> () => components.OfType<T> ().ToArray ();
 
 		public void SetActive (bool value)
 		{
@@ -141,10 +121,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static GameObject Find (string name)
-		{
-			return Engine.objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy);
-		}
+		public static GameObject Find (string name) => Engine.objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy);
 
 		public void SendMessage (string methodName, params object[] args)
 		{
@@ -172,13 +149,9 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-
-		public T GetComponent<T> ()
-		{
-			return gameObject.GetComponent<T> ();
-		}
+		public Transform transform => gameObject.transform;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public T GetComponent<T> () => gameObject.GetComponent<T> ();
 
 		internal virtual Component Copy ()
 		{
@@ -196,7 +169,7 @@ namespace UnityEngine
 		bool _enabled = true;
 
 		public bool enabled {
-			get { return _enabled; }
+			get => _enabled;
 			set {
 				bool was = isActiveAndEnabled;
 				_enabled = value;
@@ -207,22 +180,15 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
+		public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
 
-		public void Invoke (string methodName, float time)
-		{
-			Engine.invokes.Add (new Engine.Timer { owner = this, method = methodName, left = time });
-		}
-
-		public void CancelInvoke (string methodName)
-		{
-			Engine.invokes.RemoveAll (t => ReferenceEquals (t.owner, this) && t.method == methodName);
-		}
+		public void Invoke (string methodName, float time) => Engine.invokes.Add (new Engine.Timer { owner = this, method = methodName, left = time });
+		public void CancelInvoke (string methodName) => Engine.invokes.RemoveAll (t => ReferenceEquals (t.owner, this) && t.method == methodName);
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
@@ -232,15 +198,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Coroutine StartCoroutine (string methodName)
-		{
-			return StartCoroutine ((IEnumerator)Engine.Call (this, methodName));
-		}
-
-		public static void print (object message)
-		{
-			Debug.Log (message);
-		}
+		public Coroutine StartCoroutine (string methodName) => StartCoroutine ((IEnumerator)Engine.Call (this, methodName));
+		public static void print (object message) => Debug.Log (message);
 	}
 
 	public sealed class Coroutine
@@ -254,11 +213,7 @@ namespace UnityEngine
 	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
-
-		public WaitForSeconds (float seconds)
-		{
-			this.seconds = seconds;
-		}
+		public WaitForSeconds (float seconds) => this.seconds = seconds;
 	}
 
 	// The host's side of the engine: frames, scene activation and the app's pause.
@@ -324,10 +279,7 @@ namespace UnityEngine
 			}
 		}
 
-		static List<MonoBehaviour> Behaviours ()
-		{
-			return objects.SelectMany (o => o.GetComponents<MonoBehaviour> ()).ToList ();
-		}
+		static List<MonoBehaviour> Behaviours () => objects.SelectMany (o => o.GetComponents<MonoBehaviour> ()).ToList ();
 
 		internal static void Advance (Coroutine c)
 		{
@@ -391,13 +343,9 @@ namespace UnityEngine
 		public Vector3 position;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get { return _parent; } set { SetParent (value); } }
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild (int index)
-		{
-			return children [index];
-		}
+		public Transform parent { get => _parent; set => SetParent (value); }
+		public int childCount => children.Count;
+		public Transform GetChild (int index) => children [index];
 
 		public void SetParent (Transform p)
 		{
@@ -422,76 +370,47 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
-		public Vector2 anchoredPosition { get { return position; } set { position = new Vector3 (value.x, value.y, position.z); } }
-		public Vector3 anchoredPosition3D { get { return position; } set { position = value; } }
-		public Rect rect { get { return new Rect (-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
+		public Vector2 anchoredPosition { get => position; set => position = new Vector3 (value.x, value.y, position.z); }
+		public Vector3 anchoredPosition3D { get => position; set => position = value; }
+		public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
 	}
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-
-		public Rect (float x, float y, float width, float height)
-		{
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
+		public float width, height;
 	}
 
 	public struct Vector2
 	{
 		public float x, y;
 
-		public Vector2 (float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
-
-		public static Vector2 zero { get { return new Vector2 (0, 0); } }
-		public static Vector2 up { get { return new Vector2 (0, 1); } }
-		public static Vector2 down { get { return new Vector2 (0, -1); } }
-		public static Vector2 left { get { return new Vector2 (-1, 0); } }
-		public static Vector2 right { get { return new Vector2 (1, 0); } }
-		public float magnitude { get { return (float)System.Math.Sqrt (x * x + y * y); } }
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-
-		public void Normalize ()
-		{
-			this = normalized;
-		}
-
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t)
-		{
-			return a + (b - a) * System.Math.Clamp (t, 0, 1);
-		}
-
-		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
-		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
-		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
-		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
-		public override string ToString () { return "(" + x + ", " + y + ")"; }
+		public Vector2 (float x, float y) => (this.x, this.y) = (x, y);
+		public static Vector2 zero => new Vector2 (0, 0);
+		public static Vector2 up => new Vector2 (0, 1);
+		public static Vector2 down => new Vector2 (0, -1);
+		public static Vector2 left => new Vector2 (-1, 0);
+		public static Vector2 right => new Vector2 (1, 0);
+		public float magnitude => (float)System.Math.Sqrt (x * x + y * y);
+		public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+		public void Normalize () => this = normalized;
+		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) => a + (b - a) * System.Math.Clamp (t, 0, 1);
+		public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2 (a.x + b.x, a.y + b.y);
+		public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2 (a.x - b.x, a.y - b.y);
+		public static Vector2 operator * (Vector2 a, float d) => new Vector2 (a.x * d, a.y * d);
+		public static Vector2 operator / (Vector2 a, float d) => new Vector2 (a.x / d, a.y / d);
+		public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y);
+		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 
-		public Vector3 (float x, float y, float z = 0)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
-
-		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
-		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
-		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
+		public Vector3 (float x, float y, float z = 0) => (this.x, this.y, this.z) = (x, y, z);
+		public static Vector3 one => new Vector3 (1, 1, 1);
+		public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator * (Vector3 a, float d) => new Vector3 (a.x * d, a.y * d, a.z * d);
 	}
 
 	public static class Time
@@ -513,28 +432,14 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode> (), down = new HashSet<KeyCode> (), up = new HashSet<KeyCode> ();
 		static Touch[] touches = new Touch[0];
 
-		public static bool GetKey (KeyCode key) { return held.Contains (key); }
-		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
-		public static bool GetKeyUp (KeyCode key) { return up.Contains (key); }
-		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch (int index) { return touches [index]; }
-
-		public static void Press (KeyCode key)
-		{
-			held.Add (key);
-			down.Add (key);
-		}
-
-		public static void Release (KeyCode key)
-		{
-			held.Remove (key);
-			up.Add (key);
-		}
-
-		public static void SetTouches (params Vector2[] points)
-		{
-			touches = points.Select (p => new Touch { position = p }).ToArray ();
-		}
+		public static bool GetKey (KeyCode key) => held.Contains (key);
+		public static bool GetKeyDown (KeyCode key) => down.Contains (key);
+		public static bool GetKeyUp (KeyCode key) => up.Contains (key);
+		public static int touchCount => touches.Length;
+		public static Touch GetTouch (int index) => touches [index];
+		public static void Press (KeyCode key) { held.Add (key); down.Add (key); }
+		public static void Release (KeyCode key) { held.Remove (key); up.Add (key); }
+		public static void SetTouches (params Vector2[] points) => touches = points.Select (p => new Touch { position = p }).ToArray ();
 
 		internal static void EndFrame ()
 		{
@@ -547,15 +452,14 @@ namespace UnityEngine
 	{
 		static readonly System.Random rng = new System.Random ();
 
-		public static int Range (int min, int max) { return min < max ? rng.Next (min, max) : min; }
-		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }
-		public static int RandomRange (int min, int max) { return Range (min, max); }
+		public static int Range (int min, int max) => min < max ? rng.Next (min, max) : min;
+		public static int RandomRange (int min, int max) => Range (min, max);
 	}
 
 	public static class Debug
 	{
-		public static void Log (object message) { System.Console.WriteLine (message); }
-		public static void LogWarning (object message) { System.Console.WriteLine (message); }
+		public static void Log (object message) => System.Console.WriteLine (message);
+		public static void LogWarning (object message) => System.Console.WriteLine (message);
 	}
 
 	public static class Application
@@ -563,8 +467,8 @@ namespace UnityEngine
 		// Set by Quit: the host ends its loop.
 		public static bool HasQuit;
 
-		public static void OpenURL (string url) { Debug.Log ("Open URL: " + url); }
-		public static void LoadLevel (string name) { SceneManagement.SceneManager.LoadScene (name); }
+		public static void OpenURL (string url) => Debug.Log ("Open URL: " + url);
+		public static void LoadLevel (string name) => SceneManagement.SceneManager.LoadScene (name);
 
 		public static void Quit ()
 		{
@@ -573,56 +477,26 @@ namespace UnityEngine
 		}
 	}
 
-	// Kept in PlayerPrefs.txt in the program's folder, one "key<TAB>value" a line.
+	// Kept in PlayerPrefs.txt in the program's folder.
 	public static class PlayerPrefs
 	{
 		static readonly string file = Path.Combine (System.AppContext.BaseDirectory, "PlayerPrefs.txt");
-		static Dictionary<string, string> prefs;
+		static readonly Dictionary<string, string> prefs = File.Exists (file) ? JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (file)) : new Dictionary<string, string> ();
 
-		static Dictionary<string, string> Prefs {
-			get {
-				if (prefs == null) {
-					prefs = new Dictionary<string, string> ();
-					foreach (var line in File.Exists (file) ? File.ReadAllLines (file) : new string[0]) {
-						int tab = line.IndexOf ('\t');
-						if (tab > 0) {
-							prefs [line.Substring (0, tab)] = line.Substring (tab + 1);
-						}
-					}
-				}
-				return prefs;
-			}
-		}
-
-		public static int GetInt (string key, int defaultValue = 0)
-		{
-			int value;
-			return int.TryParse (GetString (key), out value) ? value : defaultValue;
-		}
-
-		public static string GetString (string key, string defaultValue = "")
-		{
-			string value;
-			return Prefs.TryGetValue (key, out value) ? value : defaultValue;
-		}
-
-		public static void SetInt (string key, int value) { SetString (key, value.ToString ()); }
+		public static int GetInt (string key, int defaultValue = 0) => int.TryParse (GetString (key), out int value) ? value : defaultValue;
+		public static string GetString (string key, string defaultValue = "") => prefs.TryGetValue (key, out string value) ? value : defaultValue;
+		public static void SetInt (string key, int value) => SetString (key, value.ToString ());
 
 		public static void SetString (string key, string value)
 		{
-			Prefs [key] = value;
-			Save ();
+			prefs [key] = value;
+			File.WriteAllText (file, JsonSerializer.Serialize (prefs));
 		}
 
 		public static void DeleteAll ()
 		{
-			Prefs.Clear ();
-			Save ();
-		}
-
-		static void Save ()
-		{
-			File.WriteAllLines (file, Prefs.Select (p => p.Key + "\t" + p.Value));
+			prefs.Clear ();
+			File.WriteAllText (file, JsonSerializer.Serialize (prefs));
 		}
 	}
 
@@ -640,19 +514,13 @@ namespace UnityEngine
 	{
 		public readonly string text;
 
-		public TextAsset (string text)
-		{
-			this.text = text;
-		}
+		public TextAsset (string text) => this.text = text;
 	}
 
 	// A named blank placeholder for the art.
 	public class Sprite : Object
 	{
-		public Sprite (string name)
-		{
-			this.name = name;
-		}
+		public Sprite (string name) => this.name = name;
 	}
 
 	public class SpriteRenderer : Component
@@ -674,7 +542,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public static Camera main { get { return FindObjectsOfType<Camera> ().FirstOrDefault (); } }
+		public static Camera main => FindObjectsOfType<Camera> ().FirstOrDefault ();
 	}
 
 	// Always an overlay canvas in screen pixels: worldCamera stays null.
@@ -685,7 +553,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public void Play () { Debug.Log ("Sound: " + name); }
+		public void Play () => Debug.Log ("Sound: " + name);
 	}
 
 	// For an overlay canvas: a rect is sizeDelta wide round its position, in screen pixels.
@@ -706,13 +574,6 @@ namespace UnityEngine
 
 	public class SerializeField : System.Attribute { }
 
-	public class RequireComponent : System.Attribute
-	{
-		public RequireComponent (System.Type type) { }
-	}
-
-	public class AddComponentMenu : System.Attribute
-	{
-		public AddComponentMenu (string menuName) { }
-	}
+	public class RequireComponent (System.Type type) : System.Attribute { }
+	public class AddComponentMenu (string menuName) : System.Attribute { }
 }
