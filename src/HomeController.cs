@@ -14,7 +14,7 @@ public class HomeController : MonoBehaviour
 	public List<RectTransform> LsPosMove = new List<RectTransform>();
 	bool isSetting;
 	public Text TxtLevel,TxtHiScore,SumHiScore;
-	void wake ()
+	void Awake ()
 	{
 		Ins = this;
 	}
@@ -229,6 +229,7 @@ public class HomeController : MonoBehaviour
 
 	public void BtnRestoreOnClick ()
 	{
+		UnityIap.Instance.RestorePurchases ();
 	}
 
 	IEnumerator SettingShow ()

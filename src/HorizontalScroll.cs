@@ -91,9 +91,15 @@ public class HorizontalScroll : MonoBehaviour, IBeginDragHandler, IEndDragHandle
 			if (Previous != null) {
 				Previous.SetActive (false);
 			}
+			if (Next != null) {
+				Next.SetActive (true);
+			}
 		} else if (_currentPage == _pages - 1) {
 			if (Next != null) {
 				Next.SetActive (false);
+			}
+			if (Previous != null) {
+				Previous.SetActive (true);
 			}
 		} else {
 			if (Next != null && Previous != null) {

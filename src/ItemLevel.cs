@@ -20,7 +20,7 @@ public class ItemLevel : MonoBehaviour {
 	public void LevelClick ()
 	{  
 		PlayerPrefs.SetInt ("State", Level);
-		PlayerPrefs.GetInt("LevelStage", Level);
+		PlayerPrefs.SetInt("LevelStage", Level);
 		// LoadScene takes effect later in the frame, so the start sound below still plays from
 		// this scene.
 		SceneManager.LoadScene ("GameScene");

@@ -67,7 +67,7 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 		}
 
 		// Keyboard input applies only while no touch drag is active. Up wins over down, down over
-		// left, and left over right. With no arrow held, OnEndMove fires on every frame.
+		// left, and left over right. OnEndMove fires on the frame an arrow is released.
 		UseWithKeyBoard = true;
 		if (UseWithKeyBoard)
 		{
@@ -103,7 +103,7 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 					Delta.Normalize();
 					OnMove.Invoke();
 				}
-				else
+				else if (Input.GetKeyUp(KeyCode.UpArrow) || Input.GetKeyUp(KeyCode.DownArrow) || Input.GetKeyUp(KeyCode.LeftArrow) || Input.GetKeyUp(KeyCode.RightArrow))
 				{
 					OnEndMove.Invoke();
 				}

@@ -274,7 +274,7 @@ public class ManagerController : MonoBehaviour {
 	}
 
 	public void RepairStone () {
-		for (int i = 0; i < RockPos.Count; i++) {
+		for (int i = 0; i < RocksProtect.Count; i++) {
 			RocksProtect [i].gameObject.SetActive (true);
 		}
 	}
@@ -651,7 +651,7 @@ public class ManagerController : MonoBehaviour {
 				str = "LEADERBOARD_ID_STATE_56";
 				break;
 			case 57:
-				str = "LEADERBOARD_ID_STATE_56";
+				str = "LEADERBOARD_ID_STATE_57";
 				break;
 			case 58:
 				str = "LEADERBOARD_ID_STATE_58";
@@ -664,6 +664,9 @@ public class ManagerController : MonoBehaviour {
 				break;
 			case 61:
 				str = "LEADERBOARD_ID_STATE_61";
+				break;
+			case 62:
+				str = "LEADERBOARD_ID_STATE_62";
 				break;
 			case 63:
 				str = "LEADERBOARD_ID_STATE_63";

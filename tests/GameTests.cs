@@ -55,7 +55,8 @@ public class GameTests {
 		Load ("Home");
 		Assert.Equal (new[] { "Stage 4", "77", "Sum Hi-Score 35" }, new[] { Text ("TxtLevel"), Text ("TxtHiScore"), Text ("SumHiScore") });
 		Assert.False (Shown ("BtnSound"));
-		Assert.Equal (1000, Find ("Home").GetComponent<HomeController> ().LsPosMove [3].position.y);
+		Assert.Same (Find ("Home").GetComponent<HomeController> (), HomeController.Ins);
+		Assert.Equal (1000, HomeController.Ins.LsPosMove [3].position.y);
 	}
 
 	[Fact]
@@ -87,7 +88,7 @@ public class GameTests {
 		Load ("Home");
 		Load ("Home");
 		Assert.True (Social.localUser.authenticated);
-		Find ("Home").GetComponent<HomeController> ().Authenticate ();
+		HomeController.Ins.Authenticate ();
 		Assert.Equal (1, Logged ("Login successful"));
 		Assert.Equal (1, Logged ("Ignoring repeated call"));
 	}
@@ -95,9 +96,8 @@ public class GameTests {
 	[Fact]
 	public void LeaderboardAndAchievementsShowAndOnlyHigherScoresArePosted () {
 		Load ("Home");
-		HomeController home = Find ("Home").GetComponent<HomeController> ();
-		home.PostToLeaderboard (500, "Test");
-		home.PostToLeaderboard (400, "Test");
+		HomeController.Ins.PostToLeaderboard (500, "Test");
+		HomeController.Ins.PostToLeaderboard (400, "Test");
 		Do ("click BtnAchievement", "click BtnLeaderboard");
 		Social.LoadScores ("Test", scores => Assert.Equal (new long[] { 500 }, scores.Select (x => x.value)));
 		Assert.Equal (1, Logged ("Achievements screen"));
@@ -105,7 +105,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void NoAdsIsBoughtOnlyWhenPaidAndRestoredAtStart () {
+	public void NoAdsIsBoughtOnlyWhenPaidAndRestored () {
 		Load ("Home");
 		Do ("click BtnNoAds");
 		Assert.True (Shown ("BtnNoAds"));
@@ -116,6 +116,12 @@ public class GameTests {
 		Assert.Equal (1, Logged ("banner hidden"));
 		API.IsRemoveAds = false;
 		Load ("Home");
+		Assert.False (Shown ("BtnNoAds"));
+		API.IsRemoveAds = false;
+		UnityIap.Instance = new UnityIap ();
+		Load ("Home");
+		UnityIap.Instance.MarkPaid ("noads");
+		Do ("click BtnSetting", "wait 0.5", "click BtnRestore");
 		Assert.False (Shown ("BtnNoAds"));
 		Assert.True (API.IsRemoveAds);
 	}
@@ -143,15 +149,21 @@ public class GameTests {
 		Do ("touch 1000 540", "drag 2200 540", "release");
 		Assert.Equal (-1920, content.position.x);
 		Assert.True (Shown ("BtnNext") && Shown ("BtnPrevious"));
+		Do ("touch 1900 540", "drag 900 540", "release");
+		Assert.True (Shown ("BtnPrevious") && !Shown ("BtnNext"));
+		Do ("touch 0 540", "drag 3840 540", "release");
+		Assert.True (Shown ("BtnNext") && !Shown ("BtnPrevious"));
 	}
 
 	[Fact]
 	public void LevelItemStartsItsStageWithTheSoundWhenOn () {
+		PlayerPrefs.SetInt ("LevelStage", 5);
 		Load ("State");
 		Assert.Equal ("1", Text ("TxtLevel"));
 		Do ("click Level1");
 		Assert.Equal ("GameScene", Scene ());
 		Assert.Equal (1, PlayerPrefs.GetInt ("State"));
+		Assert.Equal (1, PlayerPrefs.GetInt ("LevelStage"));
 		PlayerPrefs.SetInt ("OnSound", 1);
 		Load ("State");
 		Do ("click Level1");
@@ -231,6 +243,20 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void JoystickButtonFlipsTheImageUntilAnArrowIsReleased () {
+		Play ();
+		Do ("click BtnJoystick", "wait 0.1");
+		Assert.Equal (1, PlayerPrefs.GetInt ("IsJoytick"));
+		Assert.Equal ("JoystickOff", Sprite ("BtnJoystick"));
+		Assert.False (Shown ("ImgJoystick"));
+		Do ("key LeftArrow");
+		Assert.True (Shown ("ImgJoystick"));
+		Do ("click BtnJoystick");
+		Assert.Equal ("JoystickOn", Sprite ("BtnJoystick"));
+		Assert.True (Shown ("ImgJoystick"));
+	}
+
+	[Fact]
 	public void PauseStopsTimeOnlyDuringPlay () {
 		Load ("GameScene");
 		Do ("click BtnPause");
@@ -294,6 +320,19 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void RepairShowsTheBaseStonesAndGetBlockPutsABrick () {
+		ManagerController m = Play ();
+		Do ("send Manager RepairStone", "send Manager GetBlock 10 20");
+		Assert.True (m.RocksProtect.Count == 8 && m.RocksProtect.All (b => b.gameObject.activeSelf));
+		Block brick = m.Blocks [10, 20];
+		Assert.Equal ("Brick", brick.gameObject.tag);
+		Assert.Contains (brick.Id, m.arr);
+		Assert.Equal ("Tile" + brick.Id, brick.GetComponent<SpriteRenderer> ().sprite.name);
+		Assert.True (brick.GetComponent<BoxCollider2D> ().enabled);
+		Assert.Same (m.GameMap, brick.transform.parent);
+	}
+
+	[Fact]
 	public void ReviveBringsThePlayerBackAndSkipEndsTheGame () {
 		ManagerController m = Play ();
 		Do ("send Manager ReviveShow");
@@ -337,6 +376,15 @@ public class GameTests {
 		Do ("click BtnReplay");
 		Player p = ManagerController.Instance.Player1;
 		Assert.Equal (new object[] { 2, 1, true }, new object[] { p.Life, p.Level, p.HasGun });
+	}
+
+	[Fact]
+	public void EachStageHasItsOwnLeaderboardId () {
+		Load ("GameScene");
+		for (int stage = 0; stage <= 100; stage++) {
+			PlayerPrefs.SetInt ("State", stage);
+			Assert.Equal (stage % 100 == 0 ? "" : "LEADERBOARD_ID_STATE_" + stage, ManagerController.Instance.GetIDLeaderboard ());
+		}
 	}
 
 	[Fact]
