@@ -230,7 +230,7 @@ namespace UnityEngine
 		internal static readonly List<Timer> invokes = new List<Timer> ();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
 		internal static readonly List<System.Func<bool>> tickers = new List<System.Func<bool>> ();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();
+		static readonly Dictionary<(System.Type, string, int), MethodInfo> methods = new Dictionary<(System.Type, string, int), MethodInfo> ();
 		internal static bool loading;
 		static int frame;
 
@@ -321,7 +321,7 @@ namespace UnityEngine
 		// Sends a message by name, private methods too; an exception is printed, as Unity logs it.
 		internal static object Call (MonoBehaviour b, string name, params object[] args)
 		{
-			string key = b.GetType ().FullName + "." + name + "/" + args.Length;
+			var key = (b.GetType (), name, args.Length);
 			MethodInfo m;
 			if (!methods.TryGetValue (key, out m)) {
 				m = methods [key] = b.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -490,14 +490,16 @@ namespace UnityEngine
 		public static void SetString (string key, string value)
 		{
 			prefs [key] = value;
-			File.WriteAllText (file, JsonSerializer.Serialize (prefs));
+			Save ();
 		}
 
 		public static void DeleteAll ()
 		{
 			prefs.Clear ();
-			File.WriteAllText (file, JsonSerializer.Serialize (prefs));
+			Save ();
 		}
+
+		static void Save () => File.WriteAllText (file, JsonSerializer.Serialize (prefs));
 	}
 
 	// Resources/<path>.json in the program's folder, as a TextAsset.
