@@ -153,8 +153,7 @@ public class HomeController : MonoBehaviour
 		if (Authenticated) {
 			Social.ShowLeaderboardUI ();
 		}
-	    int rd = UnityEngine.Random.RandomRange (1, 1000);
-		PostToLeaderboard (rd,"LEADERBOARD_ID_PLACEHOLDER");
+		PostToLeaderboard (PlayerPrefs.GetInt ("HiScore"),"LEADERBOARD_ID_PLACEHOLDER");
 	}
 
 	public void PostToLeaderboard (int score,string id)

@@ -204,6 +204,7 @@ public class ManagerController : MonoBehaviour {
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			RecyleAll ();
+			Time.timeScale = 1;
 			SceneManager.LoadScene ("State");
 		}
 	}
@@ -463,7 +464,7 @@ public class ManagerController : MonoBehaviour {
 			PlayerPrefs.SetInt ("Save", 1);
 			PlayerPrefs.SetInt ("CurrentLift", Player1.Life);
 			PlayerPrefs.SetInt ("CurrentLevel", Player1.Level);
-			PlayerPrefs.SetInt ("HasGun", 1);
+			PlayerPrefs.SetInt ("HasGun", Player1.HasGun ? 1 : 0);
 
 			GameState = 1;
 			PopupWinGameOver.SetActive (true);
@@ -843,6 +844,7 @@ public class ManagerController : MonoBehaviour {
 	}
 
 	public void BtnResumClick () {
+		isPause = false;
 		PauseText.SetActive (false);
 		PopupPause.SetActive (false);
 		Time.timeScale = 1;

@@ -95,6 +95,7 @@ public class GameTests {
 
 	[Fact]
 	public void LeaderboardAndAchievementsShowAndOnlyHigherScoresArePosted () {
+		PlayerPrefs.SetInt ("HiScore", 700);
 		Load ("Home");
 		HomeController.Ins.PostToLeaderboard (500, "Test");
 		HomeController.Ins.PostToLeaderboard (400, "Test");
@@ -102,6 +103,7 @@ public class GameTests {
 		Social.LoadScores ("Test", scores => Assert.Equal (new long[] { 500 }, scores.Select (x => x.value)));
 		Assert.Equal (1, Logged ("Achievements screen"));
 		Assert.Equal (1, Logged ("Leaderboard screen: LEADERBOARD_ID_PLACEHOLDER"));
+		Social.LoadScores ("LEADERBOARD_ID_PLACEHOLDER", scores => Assert.Equal (new long[] { 700 }, scores.Select (x => x.value)));
 	}
 
 	[Fact]
@@ -273,6 +275,8 @@ public class GameTests {
 		Do ("app resume", "click BtnPause", "click BtnResume");
 		Assert.False (Shown ("PopupPause"));
 		Assert.Equal (1, Time.timeScale);
+		Do ("click BtnPause");
+		Assert.True (Shown ("PopupPause"));
 	}
 
 	[Fact]
@@ -297,8 +301,9 @@ public class GameTests {
 		Assert.True (brick != null && !brick.gameObject.activeSelf);
 		Assert.Equal ("ObjectPool", brick.transform.parent.name);
 		Play ();
-		Do ("key Escape");
+		Do ("click BtnPause", "key Escape");
 		Assert.Equal ("State", Scene ());
+		Assert.Equal (1, Time.timeScale);
 		ManagerController first = Play ();
 		Do ("send Manager GameOver", "click BtnReplay");
 		Assert.NotSame (first, ManagerController.Instance);
@@ -375,7 +380,7 @@ public class GameTests {
 		Assert.Equal ("STAGE 1", Text ("TxtStage"));
 		Do ("click BtnReplay");
 		Player p = ManagerController.Instance.Player1;
-		Assert.Equal (new object[] { 2, 1, true }, new object[] { p.Life, p.Level, p.HasGun });
+		Assert.Equal (new object[] { 2, 1, false }, new object[] { p.Life, p.Level, p.HasGun });
 	}
 
 	[Fact]
