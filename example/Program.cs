@@ -263,6 +263,7 @@ public static class Program {
 		JoytickControl control = joystick.AddComponent<JoytickControl> ();
 		control.Joytick = (RectTransform)Make ("JoystickBase", joystick.transform, 250, 250, 200, 200).transform;
 		control.Thumb = (RectTransform)Make ("JoystickThumb", joystick.transform, 250, 250, 80, 80).transform;
+		control.UseWithKeyBoard = true;
 		control.OnStartMove.AddListener (m.StartMove);
 		control.OnEndMove.AddListener (m.EndMove);
 		m.ButtonJoytickObj = joystick;

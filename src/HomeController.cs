@@ -22,12 +22,11 @@ public class HomeController : MonoBehaviour
 	List<Vector3> LsPos;
 	void OnEnable ()
 	{
-		// Rebuilt on every enable from the scene layout. Entry 0 is the point the settings buttons
-		// collapse to, and entries 1 to 3 are their open positions, so LsPosMove needs at least
-		// four items.
-		LsPos = new List<Vector3> ();
+		// Taken from the scene layout on the first enable, before the buttons are collapsed. Entry 0
+		// is the point the settings buttons collapse to, and entries 1 to 3 are their open
+		// positions, so LsPosMove needs at least four items.
 		isSetting = false;
-		for (int i = 0; i < LsPosMove.Count; i++) {
+		for (int i = LsPos.Count; i < LsPosMove.Count; i++) {
 			LsPos.Add (LsPosMove [i].transform.position);
 		}
 		// Buttons 1 to 3 start stacked on entry 0 and hidden until SettingShow moves them out.
@@ -58,6 +57,7 @@ public class HomeController : MonoBehaviour
 			sAutoAuthenticate = false;
 		}
 		isSetting = false;
+		BtnSound.GetComponent<Image> ().sprite = PlayerPrefs.GetInt ("OnSound") == 0 ? SoundOn : SoundOff;
 		print (API.IsRemoveAds);
 		// These handlers are attached only while ads are still on. Either path hides the button
 		// and banner when the "noads" id arrives.

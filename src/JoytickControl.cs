@@ -68,7 +68,6 @@ public class JoytickControl : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
 		// Keyboard input applies only while no touch drag is active. Up wins over down, down over
 		// left, and left over right. OnEndMove fires on the frame an arrow is released.
-		UseWithKeyBoard = true;
 		if (UseWithKeyBoard)
 		{
 			if (!_onDrag)

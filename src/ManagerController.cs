@@ -195,6 +195,7 @@ public class ManagerController : MonoBehaviour {
 		GameObject.Find ("StartText").GetComponent<Text> ().text = "STATE " + map;
 		StateView.text = map.ToString ();
 		LifeView.text = Player1.Life.ToString ();
+		ButtonSound.GetComponent<Image> ().sprite = PlayerPrefs.GetInt ("OnSound") == 0 ? SoundOn : SoundOff;
 		CreateMap (map);
 		IsVideoAds = false;
 		EnemyManager.Instance.enabled = false;
