@@ -453,7 +453,6 @@ namespace UnityEngine
 		static readonly System.Random rng = new System.Random ();
 
 		public static int Range (int min, int max) => min < max ? rng.Next (min, max) : min;
-		public static int RandomRange (int min, int max) => Range (min, max);
 	}
 
 	public static class Debug
