@@ -92,10 +92,10 @@ public class HomeController : MonoBehaviour
 	public static List<int> ReadLevel ()
 	{
 		List<int> temp = new List<int> ();
-		string Ls;
-		Ls = PlayerPrefs.GetString("LevelSumScore");
-		if (Ls != string.Empty) {
-			string[] arr = Ls.Split (new char[] { ',' });
+		string levelSumScore;
+		levelSumScore = PlayerPrefs.GetString("LevelSumScore");
+		if (levelSumScore != string.Empty) {
+			string[] arr = levelSumScore.Split (new char[] { ',' });
 			for (int i = 0; i < arr.Length; i++) {
 				temp.Add (System.Convert.ToInt32 (arr [i]));
 			}

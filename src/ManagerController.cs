@@ -148,8 +148,7 @@ public class ManagerController : MonoBehaviour {
 		for (int i = 0; i < 100; i++) {
 			LsScoce.Add (0);
 		}
-		List<int> ListLv = new List<int> ();
-		ListLv = ReadLevel ();
+		List<int> ListLv = ReadLevel ();
 		for (int i = 0; i < ListLv.Count; i++) {
 			LsScoce [i] = ListLv [i];
 		}
@@ -162,9 +161,9 @@ public class ManagerController : MonoBehaviour {
 	/// </summary>
 	public static List<int> ReadLevel () {
 		List<int> res = new List<int> ();
-		string a = PlayerPrefs.GetString ("LevelSumScore");
-		if (a != string.Empty) {
-			string[] arrLevel = a.Split (new char[] { ',' });
+		string levelSumScore = PlayerPrefs.GetString ("LevelSumScore");
+		if (levelSumScore != string.Empty) {
+			string[] arrLevel = levelSumScore.Split (new char[] { ',' });
 			for (int i = 0; i < arrLevel.Length; i++) {
 				res.Add (System.Convert.ToInt32 (arrLevel [i]));
 			}
@@ -214,10 +213,9 @@ public class ManagerController : MonoBehaviour {
 		// Uses NumRow before the map file resets it, so the camera is sized from the previous or
 		// initial grid height.
 		Camera.main.orthographicSize = (NumRow - 3) * BlockSize / 2;
-		TextAsset t = (TextAsset)Resources.Load ("Maps/Map" + map);
-		string a = t.text;
+		TextAsset mapFile = (TextAsset)Resources.Load ("Maps/Map" + map);
 
-		SimpleJSON.JSONNode jsonData = SimpleJSON.JSON.Parse (a);
+		SimpleJSON.JSONNode jsonData = SimpleJSON.JSON.Parse (mapFile.text);
 
 		// Height and width must be read before the layers, because every layer is indexed as row *
 		// NumCol + column.
@@ -261,7 +259,7 @@ public class ManagerController : MonoBehaviour {
 
 		this.transform.position = brick.transform.position = _pos - Margin;
 
-		brick.Init (arr [Random.Range (0, 4)], row, coll, "Brick");
+		brick.Init (arr [Random.Range (0, arr.Count)], row, coll, "Brick");
 		brick.transform.SetParent (GameMap);
 
 		box = null;
@@ -387,11 +385,11 @@ public class ManagerController : MonoBehaviour {
 	/// </summary>
 	public static bool CheckExit (List<Collider2D> list, Collider2D t) {
 		for (int k = list.Count - 1; k >= 0; k--) {
-			var i = list [k];
-			if (i == null) {
+			var collider = list [k];
+			if (collider == null) {
 				list.RemoveAt (k);
 			}
-			if (i == t)
+			if (collider == t)
 				return false;
 		}
 
@@ -482,8 +480,8 @@ public class ManagerController : MonoBehaviour {
 	/// </summary>
 	public string GetIDLeaderboard () {
 		string str = string.Empty;
-		int sta = PlayerPrefs.GetInt ("State");
-		switch (sta) {
+		int stage = PlayerPrefs.GetInt ("State");
+		switch (stage) {
 			case 1:
 				str = "LEADERBOARD_ID_STATE_1";
 				break;
