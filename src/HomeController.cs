@@ -148,7 +148,7 @@ public class HomeController : MonoBehaviour
 		}
 	}
 
-	public void ShowLearderboarchUI ()
+	public void ShowLeaderboardUI ()
 	{
 		if (Authenticated) {
 			Social.ShowLeaderboardUI ();
@@ -183,7 +183,7 @@ public class HomeController : MonoBehaviour
 
 	public void BtnLeaderboardOnClick ()
 	{
-		ShowLearderboarchUI ();
+		ShowLeaderboardUI ();
 	}
 
 	public void BtnNoAdsOnClick ()
