@@ -53,11 +53,11 @@ public static class Program {
 		case "hold":
 			KeyCode key = System.Enum.Parse<KeyCode> (w [1]);
 			Input.Press (key);
-			Wait (w [0] == "key" ? Step : F (w [2]));
+			Wait (w [0] == "key" ? Step : Number (w [2]));
 			Input.Release (key);
 			break;
 		case "touch":
-			_finger = new Vector2 (F (w [1]), F (w [2]));
+			_finger = new Vector2 (Number (w [1]), Number (w [2]));
 			Input.SetTouches (_finger);
 			_pressed = Object.FindObjectsOfType<Component> ().Where (c => c is IEventSystemHandler && c.transform is RectTransform
 				&& RectTransformUtility.RectangleContainsScreenPoint ((RectTransform)c.transform, _finger, null)).Select (c => c.gameObject).LastOrDefault ();
@@ -65,7 +65,7 @@ public static class Program {
 			break;
 		case "drag":
 			// The finger moves over five frames, with a drag event on each.
-			Vector2 delta = (new Vector2 (F (w [1]), F (w [2])) - _finger) / 5;
+			Vector2 delta = (new Vector2 (Number (w [1]), Number (w [2])) - _finger) / 5;
 			for (int i = 0; i < 5; i++) {
 				_finger += delta;
 				Input.SetTouches (_finger);
@@ -87,7 +87,7 @@ public static class Program {
 			_dragging = false;
 			break;
 		case "wait":
-			Wait (F (w [1]));
+			Wait (Number (w [1]));
 			break;
 		case "app":
 			Engine.ApplicationPause (w [1] == "pause");
@@ -102,7 +102,7 @@ public static class Program {
 		return "";
 	}
 
-	static float F (string s) {
+	static float Number (string s) {
 		return float.Parse (s, CultureInfo.InvariantCulture);
 	}
 
