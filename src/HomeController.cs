@@ -92,8 +92,7 @@ public class HomeController : MonoBehaviour
 	public static List<int> ReadLevel ()
 	{
 		List<int> temp = new List<int> ();
-		string levelSumScore;
-		levelSumScore = PlayerPrefs.GetString("LevelSumScore");
+		string levelSumScore = PlayerPrefs.GetString("LevelSumScore");
 		if (levelSumScore != string.Empty) {
 			string[] arr = levelSumScore.Split (new char[] { ',' });
 			for (int i = 0; i < arr.Length; i++) {
